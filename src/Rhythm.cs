@@ -53,6 +53,7 @@ public class Rhythm : MonoBehaviour {
 
 		// eaten blocks further presses until Cooldown clears it, so one press counts per window.
 		if (Input.GetKeyDown (KeyCode.Space) && !eaten) {
+			StopCoroutine ("Cooldown");
 			if (perfectTiming) {
 				eaten = true;
 				feedbackText.text = "YES!";
