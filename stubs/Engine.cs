@@ -82,7 +82,11 @@ namespace UnityEngine {
 			for (int i = 0; i < colliders.Count; i++) {
 				for (int j = i + 1; j < colliders.Count; j++) {
 					Collider2D a = colliders[i], b = colliders[j];
-					if (a.gameObject == b.gameObject || !Overlap (a, b) || !now.Add ((a, b)) || touching.Contains ((a, b))) {
+					if (a.gameObject == b.gameObject || !Overlap (a, b)) {
+						continue;
+					}
+					now.Add ((a, b));
+					if (touching.Contains ((a, b))) {
 						continue;
 					}
 					bool trigger = a.isTrigger || b.isTrigger;
