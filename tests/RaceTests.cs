@@ -24,9 +24,10 @@ public class RaceTests {
 
 	// Waits for the next beat to open its window, then presses space in it.
 	static void OnBeat (Rhythm r) {
+		int frames = 0;
 		do {
 			Program.Run (null, 0);
-		} while (r.timeOfBeat != Time.time);
+		} while (r.timeOfBeat != Time.time && ++frames < 30);
 		Program.Run ("space", 0);
 	}
 
