@@ -51,6 +51,7 @@ public class EyeController : MonoBehaviour {
 		if (coll.transform.tag != "Player" && !shrinking) {
 			shrinking = true;
 			print ("SHRINKING");
+			StopCoroutine ("Grow");
 			StartCoroutine ("Shrink");
 		}
 	}

@@ -40,7 +40,7 @@ public class Race : MonoBehaviour {
 	void OnTriggerEnter2D (Collider2D coll) {
 		// trigTrue must be set, and the collider must be the player; an opponent's entry never
 		// ends the race.
-		if (coll.transform.tag == "Player" && trigTrue) {
+		if (coll.transform.tag == "Player" && trigTrue && !finishTrue) {
 			finishTrue = true;
 			finishText.enabled = true;
 			finishText.text = "FINISHED!";

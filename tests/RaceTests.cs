@@ -212,6 +212,10 @@ public class RaceTests {
 		Go ();
 		Program.Run (null, 1.5f);
 		Assert.True (eye.shrinking && eye.transform.localScale.x < start.x);
+		// a ring while it grows back: it shrinks again, then grows back
+		Program.Run (null, 3.5f);
+		Assert.True (!eye.shrinking && eye.transform.localScale.x < start.x);
+		UnityEngine.Object.Instantiate (Get<StartGame> ("StartGame").circleThing, eye.transform.position, Quaternion.identity);
 		Program.Run (null, 8);
 		Assert.True (!eye.shrinking && eye.transform.localScale == start);
 	}
